@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Entry : MonoBehaviour
+{
+
+    /// <summary>
+    /// Each button loads a scene by name, so every named scene must be included in the build.
+    /// </summary>
+    void OnGUI()
+    {
+        if (GUI.Button(new Rect(150, 100, 500, 100), "AnalyticsEntry"))
+        {
+            Application.LoadLevel("AnalyticsEntry");
+        }
+
+        if (GUI.Button(new Rect(150, 300, 500, 100), "Push"))
+        {
+            Application.LoadLevel("PushDemo");
+        }
+
+        if (GUI.Button(new Rect(150, 500, 500, 100), "Social"))
+        {
+            Application.LoadLevel("SocialDemo");
+        }
+    }
+}
