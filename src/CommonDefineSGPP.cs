@@ -16,6 +16,7 @@ public class CommonDefineSGPP
     /// </summary>
 	public static void InitGameData()
 	{
+		currentLevel = GetCurrentLevel();
 	}
 
 	/// <summary>

@@ -52,7 +52,7 @@ public class TuiJianGame : MonoBehaviour
         }
         gameIcon.gameObject.SetActive(true);
         gameName.transform.parent.gameObject.SetActive(true);
-        this.currentTuiJianData = tuiJianList[MainCommonDefine.RandomInt(0, tuiJianList.Count - 1)];
+        this.currentTuiJianData = tuiJianList[CommonDefineSGPP.RandomInt(0, tuiJianList.Count - 1)];
         this.gameIcon.sprite = currentTuiJianData.gameIcon;
         this.gameName.text = currentTuiJianData.gameName + "已上线\r\n<点击下载>";
     }
