@@ -119,7 +119,7 @@ public static class Program
 		{
 			if (panel.gameObject.activeInHierarchy)
 			{
-				Console.WriteLine(panel.gameObject.name + ": " + string.Join(" | ", visible.Where(t => t.transform.parent.parent == panel.transform || t.transform.parent == panel.transform).Select(Shown)));
+				Console.WriteLine(panel.gameObject.name + ": " + string.Join(" | ", visible.Where(t => Under(t.transform, panel.transform)).Select(Shown)));
 			}
 		}
 		if (game.startPanel.gameObject.activeInHierarchy && Scenes.banner.gameIcon.gameObject.activeInHierarchy)
@@ -147,6 +147,11 @@ public static class Program
 		{
 			Console.WriteLine("  " + Shown(game.promptText));
 		}
+	}
+
+	static bool Under(Transform child, Transform panel)
+	{
+		return child.parent == panel || child.parent != null && Under(child.parent, panel);
 	}
 
 	static string Shown(Text text)
