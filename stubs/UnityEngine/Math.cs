@@ -42,7 +42,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object other) => other is Vector3 v && this == v;
 		public override int GetHashCode() => 0;
-		public override string ToString() => $"({x}, {y}, {z})";
 
 		public static float Distance(Vector3 a, Vector3 b)
 		{
