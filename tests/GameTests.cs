@@ -37,18 +37,22 @@ public class GameTests : SceneTest
 	{
 		Load();
 		Assert.Equal("等级: 1", game.startPanel.levelNumText.text);
+		Assert.False(game.settingPanel.audioShutPic.activeSelf);
+		Assert.True(game.settingPanel.vibratePic.activeSelf);
 		Vector3[] wide = Rings.Select(r => r.transform.localPosition).ToArray();
 
 		MainGameManager.SaveSound(false);
 		MainGameManager.SaveVibrate(false);
 		CommonDefineSGPP.currentLevel = 3;
 		CommonDefineSGPP.SaveCurrentLevel();
+		CommonDefineSGPP.currentLevel = 1;
 		Screen.SetResolution(1080, 2340, true);
 		Load();
 		Screen.SetResolution(1080, 1920, true);
 		Assert.True(game.settingPanel.audioShutPic.activeSelf);
 		Assert.False(game.settingPanel.vibratePic.activeSelf);
 		Assert.Equal("等级: 3", game.startPanel.levelNumText.text);
+		Assert.Equal(30, game.currentLevelScore);
 		float[] shift = { 80, 0, -80, -80, 0, 80 };
 		for (int i = 0; i < 6; i++)
 		{
