@@ -14,6 +14,12 @@ public class GameTests : SceneTest
 		return game;
 	}
 
+	void StartRound()
+	{
+		Load().startPanel.OnStartButtonClick();
+		Host.RunUntilIdle();
+	}
+
 	List<PreYuanPanSGPP> Rings => game.gamePanel.yuanPanList;
 
 	void Fill(int ring, params int[] slots)
@@ -65,8 +71,7 @@ public class GameTests : SceneTest
 	{
 		CommonDefineSGPP.currentLevel = 2;
 		CommonDefineSGPP.SaveCurrentLevel();
-		Load().startPanel.OnStartButtonClick();
-		Host.RunUntilIdle();
+		StartRound();
 		Assert.False(game.startPanel.gameObject.activeSelf);
 		Assert.Equal("等级: 2", game.gamePanel.currentLevelText.text);
 		Assert.Equal("0 / 20", game.gamePanel.currentScoreText.text);
@@ -85,8 +90,7 @@ public class GameTests : SceneTest
 	[Fact]
 	public void RingClickPlacesAFreePieceBouncesABlockedOneAndIgnoresClicksWhileMoving()
 	{
-		Load().startPanel.OnStartButtonClick();
-		Host.RunUntilIdle();
+		StartRound();
 		List<int> next = game.gamePanel.nextKuaiIndexList.ToList();
 		Click(0);
 		Assert.Equal("#.......", Slots(0));
@@ -116,8 +120,7 @@ public class GameTests : SceneTest
 	{
 		CommonDefineSGPP.currentLevel = 5;
 		CommonDefineSGPP.SaveCurrentLevel();
-		Load().startPanel.OnStartButtonClick();
-		Host.RunUntilIdle();
+		StartRound();
 		Fill(0, 1, 2, 3, 4, 5, 6, 7);
 		Fill(5, 0, 1, 2);
 		Fill(1, 4, 5);
@@ -145,8 +148,7 @@ public class GameTests : SceneTest
 	[Fact]
 	public void ReachingTheGoalPassesTheLevelAndShowsButtonsAndAnAdLater()
 	{
-		Load().startPanel.OnStartButtonClick();
-		Host.RunUntilIdle();
+		StartRound();
 		game.totalScore = 9;
 		Rings[0].OnYuanPanClick();
 		while (!game.gameOverPanel.gameObject.activeSelf)
@@ -171,8 +173,7 @@ public class GameTests : SceneTest
 	public void APieceThatFitsNoRingEndsTheRoundWithoutVibratingWhenVibrateIsOff()
 	{
 		MainGameManager.SaveVibrate(false);
-		Load().startPanel.OnStartButtonClick();
-		Host.RunUntilIdle();
+		StartRound();
 		for (int i = 0; i < 6; i++)
 		{
 			Fill(i, 0);
@@ -193,8 +194,7 @@ public class GameTests : SceneTest
 	[Fact]
 	public void ContinueStartsTheStoredLevelAndHomeShowsIt()
 	{
-		Load().startPanel.OnStartButtonClick();
-		Host.RunUntilIdle();
+		StartRound();
 		game.totalScore = 9;
 		Click(0);
 		game.gameOverPanel.OnContinueButtonClick();
