@@ -258,7 +258,7 @@ public class CommonDefineSGPP
 			str = wan + "万";
 			if(gewei != 0)
 			{
-				str += gewei.ToString();
+				str += gewei.ToString("0000");
 			}
 		}
 		return str;

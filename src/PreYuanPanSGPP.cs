@@ -44,10 +44,18 @@ public class PreYuanPanSGPP : MonoBehaviour
 	//切图
 	public void TuXingQiePian()
     {
-	    // Tiles from the previous fruit are destroyed before new ones are built.
+	    // Tiles from the previous fruit are destroyed, with their textures, sprites and parent,
+	    // before new ones are built.
 	    foreach (Transform t in baiyeList)
 	    {
+	        Sprite tileSprite = t.GetComponent<Image>().sprite;
+	        Destroy(tileSprite.texture);
+	        Destroy(tileSprite);
 	        Destroy(t.gameObject);
+	    }
+	    if (baiyeList.Count > 0)
+	    {
+	        Destroy(baiyeList[0].parent.gameObject);
 	    }
 	    baiyeList.Clear();
 	    // Setting parent keeps the world transform, so the scale is reset to one below.

@@ -69,9 +69,9 @@ public class TuiJianGame : MonoBehaviour
 
         if (www.error == null)
         {
-            // Each CRLF-separated line is read as name, icon file, App Store link, Android link,
+            // Each non-empty CRLF-separated line is read as name, icon file, App Store link, Android link,
             // split on commas.
-            List<string> allNoteStrings = new List<string>(www.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None));
+            List<string> allNoteStrings = new List<string>(www.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries));
             foreach (var oneNoteString in allNoteStrings)
             {
                 TuiJianData tuiJianData = new TuiJianData();
@@ -108,6 +108,7 @@ public class TuiJianGame : MonoBehaviour
     public void OnCloseTuiJianClick()
     {
         MainGameManager.gameManagerInsta.PlayButtonAudio();
+        isCloseTuiJian = true;
         gameObject.SetActive(false);
     }
 }
