@@ -209,12 +209,12 @@ public class GamePanelSGPP : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 		
-		bool canMove = false;//目标位置是否已被占用
+		bool isOccupied = false;//目标位置是否已被占用
 		foreach (var i in currentKuaiIndexList)
 		{
 			if(yuanPan.kuaiList[i].gameObject.activeSelf)
 			{
-				canMove = true;
+				isOccupied = true;
 				break;
 			}
 		}
@@ -225,7 +225,7 @@ public class GamePanelSGPP : MonoBehaviour
 		}
 		// If blocked, the piece spins back. Otherwise its slices fill the ring, it scores, and the
 		// next piece is dealt.
-		if(canMove)
+		if(isOccupied)
 		{
 			StartCoroutine(KuaiBackAnimation());
 		}
@@ -283,8 +283,8 @@ public class GamePanelSGPP : MonoBehaviour
 	    // both neighbours. For example, 2 slices completing an 8-slot ring next to rings holding 3
 	    // and 0 score 2 + 8 + 3 = 13.
 	    int score = currentKuaiIndexList.Count;
-        int score2 = 0; 
-        int score3 = 0; 
+        int preScore = 0; 
+        int nextScore = 0; 
 
 		bool isFull = true;
 		foreach (var kuai in yuanPan.kuaiList)
@@ -316,32 +316,32 @@ public class GamePanelSGPP : MonoBehaviour
 			{
 				if(kuai.gameObject.activeSelf)
 				{
-					score2 ++;
+					preScore ++;
 				}
 			}
-			if(score2 > 0)
+			if(preScore > 0)
 			{
 				yuanPanList[prePanIndex].ResTexShow();
-				yuanPanList[prePanIndex].PlayScoreTextAnimation(score2);
+				yuanPanList[prePanIndex].PlayScoreTextAnimation(preScore);
 				yuanPanList[prePanIndex].PlayFullAnimation();
 			}
 			foreach (var kuai in yuanPanList[nextPanIndex].kuaiList)
 			{
 				if(kuai.gameObject.activeSelf)
 				{
-					score3 ++;
+					nextScore ++;
 				}
 			}
-			if(score3 > 0)
+			if(nextScore > 0)
 			{
 				yuanPanList[nextPanIndex].ResTexShow();
 				yuanPanList[nextPanIndex].PlayFullAnimation();
-				yuanPanList[nextPanIndex].PlayScoreTextAnimation(score3);
+				yuanPanList[nextPanIndex].PlayScoreTextAnimation(nextScore);
 			}
 			GameManagerSGPP.gameManagerInstace.audioManager.PlayAudioClip(GameManagerSGPP.gameManagerInstace.audioManager.audioClip[5]);
 		}
 		yuanPan.PlayScoreTextAnimation(score);
-		GameManagerSGPP.gameManagerInstace.totalScore += score + score2 + score3;
+		GameManagerSGPP.gameManagerInstace.totalScore += score + preScore + nextScore;
 		currentScoreText.text = GameManagerSGPP.gameManagerInstace.totalScore.ToString() + " / " + GameManagerSGPP.gameManagerInstace.currentLevelScore.ToString();
 	}
 
