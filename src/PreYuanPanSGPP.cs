@@ -66,9 +66,9 @@ public class PreYuanPanSGPP : MonoBehaviour
         int tileH = 50;
 
 		 //计算x轴上的分割个数
-        int xCount = (int)Mathf.Ceil((float)resTexture.width / (float)tileW); //Ceil()向上取整
+        int xCount = (int)Mathf.Ceil((float)resTexture.width / tileW); //Ceil()向上取整
         //计算y轴上的分割个数
-        int yCount = (int)Mathf.Ceil((float)resTexture.height / (float)tileH);
+        int yCount = (int)Mathf.Ceil((float)resTexture.height / tileH);
 		
 		 for (int x = 0; x < xCount; x++)
         {
@@ -79,17 +79,17 @@ public class PreYuanPanSGPP : MonoBehaviour
                 int tempTileW = tileW;
                 int tempTileH = tileH;
                 //如果要截取的宽度+截取起点x超过原图宽度
-                if (x * tileH + tempTileW > resTexture.width)
+                if (x * tileW + tempTileW > resTexture.width)
                 {
-                    tempTileW = resTexture.width - x * tileH; //有效截取宽度 = 原图宽度 - 截取起点
+                    tempTileW = resTexture.width - x * tileW; //有效截取宽度 = 原图宽度 - 截取起点
                 }
-                if (y * tileW + tempTileH > resTexture.height)
+                if (y * tileH + tempTileH > resTexture.height)
                 {
-                    tempTileH = resTexture.height - y * tileW;
+                    tempTileH = resTexture.height - y * tileH;
                 }
                 //获取原图的一个矩形框里面的像素
-                Color[] colors = resTexture.GetPixels(x * tileH, //截取起点像素x坐标
-                                                                y * tileW, //截取起点像素y坐标
+                Color[] colors = resTexture.GetPixels(x * tileW, //截取起点像素x坐标
+                                                                y * tileH, //截取起点像素y坐标
                                                                 tempTileW, //x方向上的宽度
                                                                 tempTileH); //y方向上的高度
                 // An edge tile's smaller block is copied row by row into the bottom-left of a full
