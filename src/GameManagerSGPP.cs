@@ -121,11 +121,11 @@ public class GameManagerSGPP : MonoBehaviour
 		promptText.text = text;
 		if(isError)
 		{
-			promptText.color = new Color(1,0,0);
+			promptText.color = Color.red;
 		}
 		else
 		{
-			promptText.color = new Color(0,1,0);
+			promptText.color = Color.green;
 		}
 		// Stops a running prompt so a new message restarts its rise from the center.
 		if(promptCoroutine != null)

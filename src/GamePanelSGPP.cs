@@ -84,14 +84,14 @@ public class GamePanelSGPP : MonoBehaviour
 				sliceCount = 3;
 	    }
 		
-		// The piece is sliceCount + 1 adjacent slices that wrap past 7 to 0. Start 6 with
-		// sliceCount 2 gives 6, 7, 0. This assumes eight positions.
+		// The piece is sliceCount + 1 adjacent slices that wrap past the last position to 0. Start
+		// 6 with sliceCount 2 gives 6, 7, 0.
 		for (int i = 0; i <= sliceCount; i++)
 		{
 			sum = nextKuaiIndex +  i;
-			if(sum > 7)
+			if(sum >= caoZuoKuaiList.Count)
 			{
-				sum = sum - 8;
+				sum = sum - caoZuoKuaiList.Count;
 			}
 			nextKuaiIndexList.Add(sum);
 		}
