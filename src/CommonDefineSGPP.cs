@@ -233,12 +233,10 @@ public class CommonDefineSGPP
 	/// </summary>
 	public static string MD5Code(string text)
 	{
-		string md5code = "";
 		MD5CryptoServiceProvider md5CSP = new MD5CryptoServiceProvider();
 		byte[] md5bytes = md5CSP.ComputeHash(Encoding.UTF8.GetBytes(text));
 		// Uppercase hex with the dashes removed: 32 characters for the 16-byte hash.
-		md5code = BitConverter.ToString(md5bytes).Replace("-", "");
-		return md5code;
+		return BitConverter.ToString(md5bytes).Replace("-", "");
 	}
 
 	/// <summary>

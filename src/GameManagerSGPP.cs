@@ -45,7 +45,7 @@ public class GameManagerSGPP : MonoBehaviour
 		settingPanel.RefreshAudioButtonShow();
 
 		CommonDefineSGPP.InitGameData();
-		// Recomputed in DoGameStart once currentLevel has been read from storage.
+		// Recomputed in DoGameStart, which rereads the stored level.
 		currentLevelScore = CommonDefineSGPP.currentLevel * 10;
 
 		// Screens narrower than 9:16, such as 1080x2340, shift rings 0 and 5 right and rings 2 and
@@ -148,7 +148,7 @@ public class GameManagerSGPP : MonoBehaviour
 			promptText.transform.localPosition = Vector3.MoveTowards(promptText.transform.localPosition,targetPosition,moveSpeed * Time.deltaTime);
 			yield return new WaitForEndOfFrame();
 		}
-		promptText.transform.gameObject.SetActive(false);
+		promptText.gameObject.SetActive(false);
 		promptCoroutine = null;
 	}
 }
