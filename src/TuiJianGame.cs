@@ -69,8 +69,8 @@ public class TuiJianGame : MonoBehaviour
 
         if (www.error == null)
         {
-            // Each non-empty CRLF-separated line is read as name, icon file, App Store link, Android link,
-            // split on commas.
+            // Each non-empty CRLF-separated line is read as name, icon file, App Store link,
+            // Android link, split on commas.
             List<string> allNoteStrings = new List<string>(www.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries));
             foreach (var oneNoteString in allNoteStrings)
             {
